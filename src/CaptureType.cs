@@ -1,0 +1,5 @@
+public enum CaptureType
+{
+	TryCapture = 0,
+	ContrastCapture = 1,
+}
