@@ -55,6 +55,7 @@ void _initTracker(const char *configuration, int width, int height)
 {
     FILE *f = fopen(configuration, "r");
     initialised = f != NULL;
+    started = frame_written = 0;
     if (!f) { fprintf(stderr, "tracker: cannot read configuration %s\n", configuration); return; }
     fclose(f);
     read_face();
