@@ -23,7 +23,7 @@ namespace Host
                 {
                     if (!app.Do(line)) break;
                 }
-                catch (FormatException e)
+                catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
                 {
                     Console.Error.WriteLine("bad action: " + e.Message);
                 }

@@ -15,7 +15,7 @@ namespace UnityEngine
         public void Call(string methodName, params object[] args)
         {
             Calls.Add((methodName, args));
-            Console.WriteLine("activity." + methodName + "(" + string.Join(", ", args.Select(a => "\"" + a + "\"")) + ")");
+            Console.WriteLine("activity." + methodName + "(" + string.Join(", ", args.Select(a => a is string ? "\"" + a + "\"" : a)) + ")");
         }
 
         public T GetStatic<T>(string fieldName) where T : AndroidJavaObject, new() { return new T(); }

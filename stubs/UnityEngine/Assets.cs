@@ -114,7 +114,7 @@ namespace UnityEngine
                 }
                 www.assetBundle = AssetBundle.Read(data);
             }
-            catch (Exception e) when (e is IOException || e is HttpRequestException || e is UnauthorizedAccessException || e is UriFormatException || e is ArgumentException)
+            catch (Exception e) when (e is IOException || e is InvalidDataException || e is HttpRequestException || e is UnauthorizedAccessException || e is UriFormatException || e is ArgumentException)
             {
                 www.error = e.Message;
             }

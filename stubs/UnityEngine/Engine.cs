@@ -201,7 +201,7 @@ namespace UnityEngine
                 foreach (var c in go.components) c.destroyed = true;
                 go.transform.parent?.children.Remove(go.transform);
                 objects.Remove(go);
-                behaviours.RemoveAll(b => b.gameObject == null);
+                behaviours.RemoveAll(b => b.destroyed);
             }
             else if (o is Component c)
             {
