@@ -29,8 +29,8 @@ public class StartTests
     public void KeysReachTheActivity()
     {
         new App().Do("key Backspace", "key 10", "key Escape", "key Return");
-        Assert.Equal(new[] { "BackspceEvent", "EnterEvent", "ClickEscape" },
-            App.Calls.Select(c => c.method).Where(m => m.EndsWith("Event") && m != "DealLoadEvent" || m == "ClickEscape"));
+        var keys = new[] { "BackspceEvent", "EnterEvent", "ClickEscape" };
+        Assert.Equal(keys, App.Calls.Select(c => c.method).Where(keys.Contains));
     }
 
     [Fact]

@@ -15,7 +15,7 @@ namespace UnityEngine
     }
 
     /// <summary>Only the codes that the scripts and the host use; 10 has no name, as in Unity.</summary>
-    public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32 }
+    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27 }
 
     public enum EventType { MouseDown = 0, MouseUp = 1, MouseDrag = 3, KeyDown = 4, KeyUp = 5 }
 
@@ -43,8 +43,7 @@ namespace UnityEngine
         /// <summary>"Mouse Y" follows touch 0's vertical movement.</summary>
         public static float GetAxis(string axisName)
         {
-            if (touches.Count == 0) return 0;
-            return axisName == "Mouse Y" ? touches[0].deltaPosition.y : axisName == "Mouse X" ? touches[0].deltaPosition.x : 0;
+            return touches.Count > 0 && axisName == "Mouse Y" ? touches[0].deltaPosition.y : 0;
         }
 
         public static void FeedTouch(Touch touch) { touches.Add(touch); }

@@ -98,15 +98,12 @@ namespace UnityEngine
         public void SetInt(string name, int value) { values[name] = value; }
         public void SetColor(string name, Color value) { values[name] = value; }
         public void SetTexture(string name, Texture value) { values[name] = value; }
-        public float GetFloat(string name) { return values.TryGetValue(name, out var v) ? Convert.ToSingle(v) : 0; }
-        public int GetInt(string name) { return values.TryGetValue(name, out var v) ? Convert.ToInt32(v) : 0; }
         public Color GetColor(string name) { return values.TryGetValue(name, out var v) ? (Color)v : default; }
         public Texture GetTexture(string name) { return values.TryGetValue(name, out var v) ? v as Texture : null; }
         public void EnableKeyword(string keyword) { keywords.Add(keyword); }
         public void DisableKeyword(string keyword) { keywords.Remove(keyword); }
         public bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
         public void SetOverrideTag(string tag, string value) { tags[tag] = value; }
-        public string GetTag(string tag, bool searchFallbacks) { return tags.TryGetValue(tag, out var v) ? v : ""; }
         public bool SetPass(int pass) { return true; }
     }
 
