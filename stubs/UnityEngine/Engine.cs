@@ -113,7 +113,7 @@ namespace UnityEngine
                     Call(b, t.method);
                 }
             foreach (var r in routines.ToList())
-                if (!(r.wait is WaitForEndOfFrame) && r.readyFrame <= FrameCount && !(r.wait is Coroutine c && !c.done)) Step(r);
+                if (!(r.wait is WaitForEndOfFrame) && r.readyFrame <= FrameCount) Step(r);
             foreach (var cam in Live<Camera>().Where(c => c.enabled).OrderBy(c => c.depth).ToList())
             {
                 Camera.current = cam;
