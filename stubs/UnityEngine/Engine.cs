@@ -117,13 +117,13 @@ namespace UnityEngine
             foreach (var cam in Live<Camera>().Where(c => c.enabled).OrderBy(c => c.depth).ToList())
             {
                 Camera.current = cam;
-                foreach (var b in Live().ToList()) if (Active(b)) Call(b, "OnRenderObject");
+                CallActive("OnRenderObject");
             }
             Camera.current = null;
             foreach (var e in Input.events.ToList())
             {
                 Event.current = e;
-                foreach (var b in Live().ToList()) if (Active(b)) Call(b, "OnGUI");
+                CallActive("OnGUI");
             }
             Event.current = null;
             foreach (var r in routines.ToList())
@@ -138,6 +138,11 @@ namespace UnityEngine
                 pendingScene = null;
                 LoadScene(name);
             }
+        }
+
+        static void CallActive(string method)
+        {
+            foreach (var b in Live().ToList()) if (Active(b)) Call(b, method);
         }
 
         static bool Active(MonoBehaviour b) { return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy; }

@@ -115,7 +115,7 @@ namespace UnityEngine
             {
                 var cc = c.Copy();
                 copy.Attach(cc);
-                if (cc is MonoBehaviour b) Engine.AddBehaviour(b);
+                if (cc is MonoBehaviour b) Engine.AddBehaviour(b, wake: false);
             }
             foreach (var child in transform.children.ToList()) child.gameObject.Clone(copy.transform);
             return copy;
