@@ -40,6 +40,7 @@ namespace UnityEngine
             FrameCount = 0; pendingScene = null;
             Input.Clear(); GL.Lines.Clear();
             WWW.Cache.Clear();
+            Resources.all.Clear();
             AndroidJavaObject.Calls.Clear();
         }
 

@@ -11,6 +11,8 @@ namespace UnityEngine
     {
         internal bool destroyed;
         private string objectName;
+
+        public Object() { Resources.all.Add(this); }
         public virtual string name { get { return objectName; } set { objectName = value; } }
 
         static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
@@ -36,6 +38,13 @@ namespace UnityEngine
             Engine.WakeUp(copy);
             return copy;
         }
+    }
+
+    public static class Resources
+    {
+        internal static readonly List<Object> all = new List<Object>();
+        /// <summary>Every object made since the host started that is not destroyed.</summary>
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object { return all.OfType<T>().Where(o => !o.destroyed).ToArray(); }
     }
 
     public sealed class GameObject : Object
@@ -134,6 +143,7 @@ namespace UnityEngine
         {
             var c = (Component)MemberwiseClone();
             c.destroyed = false;
+            Resources.all.Add(c);
             return c;
         }
     }
