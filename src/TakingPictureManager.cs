@@ -104,14 +104,14 @@ public class TakingPictureManager : MonoBehaviour {
 			//暂不做只保存图片的操作
 			
 		} else {
-			// The timestamp has no zero padding, so two different times can produce the same name,
-			// and a second capture within one second overwrites the first.
+			// A second capture within one second overwrites the first.
 			photoPath = DirPath + "/ralvotec_snap" + GetLocalTime() +".png";
 			File.WriteAllBytes(photoPath, imagebytes);
 		}
 		// Runs after the file is written, so it does not change the saved image.
 		tex.Compress(false);
 		tex.Apply();
+		Destroy(tex);
 		// Every capture path shows this object again.
 		NGUIToolsObject.SetActive(true);
 		// 把关闭的 对比 打开 
@@ -144,12 +144,13 @@ public class TakingPictureManager : MonoBehaviour {
 	private string GetLocalTime() 
 	{
 		string time = null;
-		time = System.DateTime.Now.Year.ToString()
-			+ System.DateTime.Now.Month.ToString()
-			+ System.DateTime.Now.Day.ToString()
-			+ System.DateTime.Now.Hour.ToString()
-			+ System.DateTime.Now.Minute.ToString()
-			+ System.DateTime.Now.Second.ToString();
+		System.DateTime now = System.DateTime.Now;
+		time = now.Year.ToString()
+			+ now.Month.ToString("00")
+			+ now.Day.ToString("00")
+			+ now.Hour.ToString("00")
+			+ now.Minute.ToString("00")
+			+ now.Second.ToString("00");
 		
 		return time;
 	}

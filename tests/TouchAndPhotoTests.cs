@@ -77,8 +77,9 @@ public class TouchAndPhotoTests
     public void GoTryCaptureWritesAJpegOfTheMainCameraAndSendsItsPath()
     {
         string folder = Folder();
-        new App().Do("CSharpManager GoTryCapture " + folder);
+        new App().Do("CSharpManager GoTryCapture " + folder, "frames 1");
         AssertJpeg(Assert.Single(App.Args("TryCapture")), folder);
+        Assert.DoesNotContain(Resources.FindObjectsOfTypeAll<Texture2D>(), t => t.width == Screen.width && t.height == Screen.height);
     }
 
     [Fact]
