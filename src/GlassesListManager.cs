@@ -413,11 +413,11 @@ public class GlassesListManager : MonoBehaviour
                         }
 
                         //通知活动页面，GC试戴
-                        if (isSwitchForTrue)
+                        if (OriginalTry != null && isSwitchForTrue)
                         {
                             Unity2NativeManager._instance.ClickGCGoTryPage(OriginalTry.gameObject.name, O_versionID, OriginalTryMaterialName);
                         }
-                        else
+                        else if (OriginalTry != null)
                         {
                             //通知平台页面，跳转试戴
                             Unity2NativeManager._instance.ClickMCGoTryPage(OriginalTryMaterialName);
@@ -617,6 +617,7 @@ public class GlassesListManager : MonoBehaviour
             {
                 A_UICount = 1;
                 A_UICurrentInt = 1;
+                switchID_A = 0;
                 if (ContrastNum_Container.gameObject.activeSelf)
                 {
                     // Shows "0/0" before the count is read. The real count replaces it straight
@@ -636,6 +637,7 @@ public class GlassesListManager : MonoBehaviour
             {
                 B_UICount = 1;
                 B_UICurrentInt = 1;
+                switchID_B = 0;
                 if (ContrastNum_Container.gameObject.activeSelf)
                 {
                     B_Label.text = "0/0";
@@ -653,6 +655,7 @@ public class GlassesListManager : MonoBehaviour
             {
                 C_UICount = 1;
                 C_UICurrentInt = 1;
+                switchID_C = 0;
                 if (ContrastNum_Container.gameObject.activeSelf)
                 {
                     C_Label.text = "0/0";
@@ -670,6 +673,7 @@ public class GlassesListManager : MonoBehaviour
             {
                 D_UICount = 1;
                 D_UICurrentInt = 1;
+                switchID_D = 0;
                 if (ContrastNum_Container.gameObject.activeSelf)
                 {
                     D_Label.text = "0/0";
@@ -687,6 +691,7 @@ public class GlassesListManager : MonoBehaviour
             {
                 A_UICount = 1;
                 A_UICurrentInt = 1;
+                switchID_A = 0;
                 if (ContrastNum_Container.gameObject.activeSelf)
                 {
                     A_Label.text = "0/0";
@@ -701,6 +706,7 @@ public class GlassesListManager : MonoBehaviour
             {
                 B_UICount = 1;
                 B_UICurrentInt = 1;
+                switchID_B = 0;
                 if (ContrastNum_Container.gameObject.activeSelf)
                 {
                     B_Label.text = "0/0";
@@ -715,6 +721,7 @@ public class GlassesListManager : MonoBehaviour
             {
                 C_UICount = 1;
                 C_UICurrentInt = 1;
+                switchID_C = 0;
                 if (ContrastNum_Container.gameObject.activeSelf)
                 {
                     C_Label.text = "0/0";
@@ -729,6 +736,7 @@ public class GlassesListManager : MonoBehaviour
             {
                 D_UICount = 1;
                 D_UICurrentInt = 1;
+                switchID_D = 0;
                 if (ContrastNum_Container.gameObject.activeSelf)
                 {
                     D_Label.text = "0/0";

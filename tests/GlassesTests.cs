@@ -102,7 +102,12 @@ public class GlassesTests
     [Fact]
     public void GlassesContrastEndsTheComparisonAndAWrongCountIsAnError()
     {
-        var app = new App().Do("CSharpManager GoContrastTry " + url + "+1+" + url + "+1", "frames 10", "CSharpManager GlassesContrast");
+        string pair = "CSharpManager GoContrastTry " + url + "+1+" + url + "+1";
+        var app = new App().Do(pair, "frames 10", pair, "tap 200 1500 2");
+        // A double tap while the frames load again is ignored.
+        Assert.Empty(Engine.Exceptions);
+        Assert.Empty(App.Args("GCGoTryPage"));
+        app.Do("frames 10", "CSharpManager GlassesContrast");
         Assert.Null(App.Find("Main Camera 02"));
         Assert.Null(App.Find("ContrastNum_Container"));
         Assert.False(List.OriginalTry.activeSelf);
