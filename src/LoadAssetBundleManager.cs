@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using LitJson;
 
@@ -92,7 +93,7 @@ public class LoadAssetBundleManager : MonoBehaviour {
                     if (TextureNumberTag >= TextureNumber - 1) { TextureNumberTag = (TextureNumber - 1); }
                 }
             }
-            if (_mainAsset == null || _jsonAsset == null) { yield break; }
+            if (_mainAsset == null || _jsonAsset == null) { abcr.assetBundle.Unload(false); www.assetBundle.Unload(false); www.Dispose(); yield break; }
 
             GameObject obj01 = (GameObject)Instantiate(_mainAsset);
             obj01.transform.parent = ParentAddChild01.transform;
@@ -350,6 +351,8 @@ public class LoadAssetBundleManager : MonoBehaviour {
             }
         } else {
             Unity2NativeManager._instance.GoDealLoadEvent("NO");
+            www.assetBundle.Unload(false);
+            www.Dispose();
         }
     }
 
@@ -467,10 +470,10 @@ public class LoadAssetBundleManager : MonoBehaviour {
                                 string theColor_G = theColor[1];
                                 string theColor_B = theColor[2];
                                 string theColor_A = theColor[3];
-                                float R = float.Parse(theColor_R.Split('(')[1].Trim());
-                                float G = float.Parse(theColor_G.Trim());
-                                float B = float.Parse(theColor_B.Trim());
-                                float A = float.Parse(theColor_A.Remove(theColor_A.Length - 1).Trim());
+                                float R = float.Parse(theColor_R.Split('(')[1].Trim(), CultureInfo.InvariantCulture);
+                                float G = float.Parse(theColor_G.Trim(), CultureInfo.InvariantCulture);
+                                float B = float.Parse(theColor_B.Trim(), CultureInfo.InvariantCulture);
+                                float A = float.Parse(theColor_A.Remove(theColor_A.Length - 1).Trim(), CultureInfo.InvariantCulture);
                                 material.SetColor("_Color", new Color(R, G, B, A));
                                 material.EnableKeyword("_COLOR");
 
@@ -507,10 +510,10 @@ public class LoadAssetBundleManager : MonoBehaviour {
                                         string theSpecColor_G = theSpecColor[1];
                                         string theSpecColor_B = theSpecColor[2];
                                         string theSpecColor_A = theSpecColor[3];
-                                        float SpecColorR = float.Parse(theSpecColor_R.Split('(')[1].Trim());
-                                        float SpecColorG = float.Parse(theSpecColor_G.Trim());
-                                        float SpecColorB = float.Parse(theSpecColor_B.Trim());
-                                        float SpecColorA = float.Parse(theSpecColor_A.Remove(theSpecColor_A.Length - 1).Trim());
+                                        float SpecColorR = float.Parse(theSpecColor_R.Split('(')[1].Trim(), CultureInfo.InvariantCulture);
+                                        float SpecColorG = float.Parse(theSpecColor_G.Trim(), CultureInfo.InvariantCulture);
+                                        float SpecColorB = float.Parse(theSpecColor_B.Trim(), CultureInfo.InvariantCulture);
+                                        float SpecColorA = float.Parse(theSpecColor_A.Remove(theSpecColor_A.Length - 1).Trim(), CultureInfo.InvariantCulture);
                                         material.SetColor("_SpecColor", new Color(SpecColorR, SpecColorG, SpecColorB, SpecColorA));
                                         material.SetFloat("_Glossiness", (float)materialItem.Value.GetGlossiness);
                                     }
@@ -569,10 +572,10 @@ public class LoadAssetBundleManager : MonoBehaviour {
                                 string theEmissionColor_G = theEmissionColor[1];
                                 string theEmissionColor_B = theEmissionColor[2];
                                 string theEmissionColor_A = theEmissionColor[3];
-                                float EmissionColorR = float.Parse(theEmissionColor_R.Split('(')[1].Trim());
-                                float EmissionColorG = float.Parse(theEmissionColor_G.Trim());
-                                float EmissionColorB = float.Parse(theEmissionColor_B.Trim());
-                                float EmissionColorA = float.Parse(theEmissionColor_A.Remove(theEmissionColor_A.Length - 1).Trim());
+                                float EmissionColorR = float.Parse(theEmissionColor_R.Split('(')[1].Trim(), CultureInfo.InvariantCulture);
+                                float EmissionColorG = float.Parse(theEmissionColor_G.Trim(), CultureInfo.InvariantCulture);
+                                float EmissionColorB = float.Parse(theEmissionColor_B.Trim(), CultureInfo.InvariantCulture);
+                                float EmissionColorA = float.Parse(theEmissionColor_A.Remove(theEmissionColor_A.Length - 1).Trim(), CultureInfo.InvariantCulture);
                                 material.SetColor("_EmissionColor", new Color(EmissionColorR, EmissionColorG, EmissionColorB, EmissionColorA));
                                 material.EnableKeyword("_EMISSION");
 

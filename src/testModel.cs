@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using LitJson;
 using System;
 using Object = UnityEngine.Object;
@@ -143,6 +144,9 @@ public class testModel : MonoBehaviour
 			}
 
 			if (_mainAsset == null || _jsonAsset == null) {
+				abcr.assetBundle.Unload (false);
+				www.assetBundle.Unload (false);
+				www.Dispose ();
 				yield break;
 			}
 
@@ -306,7 +310,9 @@ public class testModel : MonoBehaviour
 			SetMaterialFun (obj01, ParentAddChild01, O_isShow, gjm01.materialNameArray [0], O_isShow, C_isShow);
 			SetMaterialFun (obj02, ParentAddChild02, C_isShow, gjm02.materialNameArray [0], O_isShow, C_isShow);
 			//AssetBundle释放
+			abcr.assetBundle.Unload (false);
 			www.assetBundle.Unload (false);
+			www.Dispose ();
 			if (isContrast) {
 				if (O_isShow) {
 					GlassesListManager._instance.MaterialUINumFun ("O_isShow");
@@ -316,6 +322,9 @@ public class testModel : MonoBehaviour
 				}
 				GetComponent<TouchManager> ().UseTouch (false);
 			}
+		} else {
+			www.assetBundle.Unload (false);
+			www.Dispose ();
 		}
 	}
 
@@ -435,10 +444,10 @@ public class testModel : MonoBehaviour
 								string theColor_G = theColor [1];
 								string theColor_B = theColor [2];
 								string theColor_A = theColor [3];
-								float R = float.Parse (theColor_R.Split ('(') [1].Trim ());
-								float G = float.Parse (theColor_G.Trim ());
-								float B = float.Parse (theColor_B.Trim ());
-								float A = float.Parse (theColor_A.Remove (theColor_A.Length - 1).Trim ());
+								float R = float.Parse (theColor_R.Split ('(') [1].Trim (), CultureInfo.InvariantCulture);
+								float G = float.Parse (theColor_G.Trim (), CultureInfo.InvariantCulture);
+								float B = float.Parse (theColor_B.Trim (), CultureInfo.InvariantCulture);
+								float A = float.Parse (theColor_A.Remove (theColor_A.Length - 1).Trim (), CultureInfo.InvariantCulture);
 								material.SetColor ("_Color", new Color (R, G, B, A));
 								material.EnableKeyword ("_COLOR");
 
@@ -475,10 +484,10 @@ public class testModel : MonoBehaviour
 										string theSpecColor_G = theSpecColor [1];
 										string theSpecColor_B = theSpecColor [2];
 										string theSpecColor_A = theSpecColor [3];
-										float SpecColorR = float.Parse (theSpecColor_R.Split ('(') [1].Trim ());
-										float SpecColorG = float.Parse (theSpecColor_G.Trim ());
-										float SpecColorB = float.Parse (theSpecColor_B.Trim ());
-										float SpecColorA = float.Parse (theSpecColor_A.Remove (theSpecColor_A.Length - 1).Trim ());
+										float SpecColorR = float.Parse (theSpecColor_R.Split ('(') [1].Trim (), CultureInfo.InvariantCulture);
+										float SpecColorG = float.Parse (theSpecColor_G.Trim (), CultureInfo.InvariantCulture);
+										float SpecColorB = float.Parse (theSpecColor_B.Trim (), CultureInfo.InvariantCulture);
+										float SpecColorA = float.Parse (theSpecColor_A.Remove (theSpecColor_A.Length - 1).Trim (), CultureInfo.InvariantCulture);
 										material.SetColor ("_SpecColor", new Color (SpecColorR, SpecColorG, SpecColorB, SpecColorA));
 										material.SetFloat ("_Glossiness", (float)materialItem.Value.GetGlossiness);
 									}
@@ -537,10 +546,10 @@ public class testModel : MonoBehaviour
 								string theEmissionColor_G = theEmissionColor [1];
 								string theEmissionColor_B = theEmissionColor [2];
 								string theEmissionColor_A = theEmissionColor [3];
-								float EmissionColorR = float.Parse (theEmissionColor_R.Split ('(') [1].Trim ());
-								float EmissionColorG = float.Parse (theEmissionColor_G.Trim ());
-								float EmissionColorB = float.Parse (theEmissionColor_B.Trim ());
-								float EmissionColorA = float.Parse (theEmissionColor_A.Remove (theEmissionColor_A.Length - 1).Trim ());
+								float EmissionColorR = float.Parse (theEmissionColor_R.Split ('(') [1].Trim (), CultureInfo.InvariantCulture);
+								float EmissionColorG = float.Parse (theEmissionColor_G.Trim (), CultureInfo.InvariantCulture);
+								float EmissionColorB = float.Parse (theEmissionColor_B.Trim (), CultureInfo.InvariantCulture);
+								float EmissionColorA = float.Parse (theEmissionColor_A.Remove (theEmissionColor_A.Length - 1).Trim (), CultureInfo.InvariantCulture);
 								material.SetColor ("_EmissionColor", new Color (EmissionColorR, EmissionColorG, EmissionColorB, EmissionColorA));
 								material.EnableKeyword ("_EMISSION");
 								if (materialItem.Value.GetDetailMask != "null") {

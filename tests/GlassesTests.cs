@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.IO;
@@ -66,7 +67,10 @@ public class GlassesTests
     [Fact]
     public void GetMaterialAppliesThatMaterialSet()
     {
-        new App().Do("CSharpManager GetModel " + url + "+1", "frames 8", "CSharpManager GetMaterial Gold", "frames 2");
+        var app = new App();
+        // The bundle's colours are written with a point, whatever the device's locale.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        app.Do("CSharpManager GetModel " + url + "+1", "frames 8", "CSharpManager GetMaterial Gold", "frames 2");
         var rim = Part(List.OriginalTry, "Rim");
         Assert.Equal("Standard (Specular setup)", rim.shader.name);
         Assert.Equal(new Color(1, 0.86f, 0.57f, 1), rim.GetColor("_SpecColor"));
@@ -139,7 +143,10 @@ public class TestObjectTests
     public void TestGetModelLoadsAFrameThroughTestModelIntoTheFirstTwoSlots()
     {
         string url = new Uri(App.Bundle("YOUR_BUNDLE_DECRYPTION_KEY")).AbsoluteUri;
-        new App().Do("test GetModel " + url + "+1+3", "frames 8");
+        var app = new App();
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        app.Do("test GetModel " + url + "+1+3", "frames 8");
+        Assert.Empty(Resources.FindObjectsOfTypeAll<AssetBundle>());
         var copies = new[] { 1, 2, 3 }.Select(i => App.Find("ParentAddChild0" + i).transform.children).ToArray();
         var first = Assert.Single(copies[0]).gameObject;
         Assert.True(first.activeSelf);
