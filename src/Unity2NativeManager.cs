@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using LitJson;
 
 /// <summary>
@@ -842,11 +843,16 @@ public class Unity2NativeManager : MonoBehaviour
     /// <param name="_str"></param>
     void get_Measure(string _str)
     {
-        // Expects "length+pd"; fewer than two parts throw an index error and non-numeric parts
-        // throw a format error, with nothing reported to the host.
+        // Expects "length+pd", numbers written with a point; fewer than two parts are reported to
+        // the host as an error, and non-numeric parts throw a format error.
         string[] _indexArr = _str.Split('+');
-        float _sLen = float.Parse(_indexArr[0]);
-        float _pd = float.Parse(_indexArr[1]);
+        if (_indexArr.Length < 2)
+        {
+            GoDealLoadEvent("参数传递出错啦！");
+            return;
+        }
+        float _sLen = float.Parse(_indexArr[0], CultureInfo.InvariantCulture);
+        float _pd = float.Parse(_indexArr[1], CultureInfo.InvariantCulture);
         GetComponent<MeasureDataJson>().getMeasure(_sLen, _pd);
     }
 

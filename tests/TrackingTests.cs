@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using LitJson;
@@ -96,10 +97,15 @@ public class TrackingTests
     }
 
     [Fact]
-    public void AMalformedMeasureParameterThrowsAndTheFramesGoOn()
+    public void MeasureParametersAreReadWithAPointInAnyLocaleAndAMissingOneIsReported()
     {
-        var app = new App().Do("CSharpManager get_Measure 30", "CSharpManager get_Measure a+b", "CSharpManager TestToast after");
-        Assert.Equal(new[] { typeof(IndexOutOfRangeException), typeof(FormatException) }, Engine.Exceptions.Select(e => e.GetType()));
+        var app = new App();
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        app.Do("CSharpManager get_Measure 30.5+62.5");
+        Assert.Equal(46.5, (double)App.Get<MeasureDataJson>("CSharpManager").data["B"], 3);
+        app.Do("CSharpManager get_Measure 30", "CSharpManager get_Measure a+b", "CSharpManager TestToast after");
+        Assert.Equal(new[] { "参数传递出错啦！" }, App.Args("DealLoadEvent"));
+        Assert.Equal(new[] { typeof(FormatException) }, Engine.Exceptions.Select(e => e.GetType()));
         Assert.Equal(new[] { "after" }, App.Args("Toast"));
     }
 
