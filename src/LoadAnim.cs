@@ -59,12 +59,14 @@ public class LoadAnim : MonoBehaviour
     /// </summary>
     void LoadRunFun()
     {
-        // Throws if PointArr is empty, because index 0 does not exist.
-        PointArr[runID].gameObject.SetActive(true);
+        if (runID < PointArr.Length)
+        {
+            PointArr[runID].gameObject.SetActive(true);
+        }
         runID++;
-        // After the last dot is shown every dot is hidden at once, so with 3 dots the cycle is 1,
-        // 2, 3, then none, each step one second apart.
-        if (runID == PointArr.Length)
+        // The call after the last dot is shown hides every dot at once, so with 3 dots the cycle
+        // is 1, 2, 3, then none, each step one second apart.
+        if (runID == PointArr.Length + 1)
         {
             runID = 0;
         }

@@ -347,8 +347,7 @@ public class MeasureDataMgr : MonoBehaviour
 		if (indexTL1 >= tl1Value.Length)
 		{
 			Array.Sort(tl1Value);
-			// This branch clears startDBL, not startTL1.
-			startDBL = false;
+			startTL1 = false;
 			indexTL1 = 0;
 			return tl1Value[tl1Value.Length / 2];
 		}

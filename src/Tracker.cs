@@ -80,7 +80,7 @@ public class Tracker : MonoBehaviour
     private string resultsLabel = string.Empty;
     private bool clicked = false;
     private bool isStopTracker = true;
-    private bool isStartTracker = true;
+    private bool isStartTracker = false;
     #endregion
 
 

@@ -29,7 +29,7 @@ public class VideoController : MonoBehaviour
 
             // Negative x mirrors the front-camera view.
             scale = new Vector3(-referenceWidth * scaleS, actualHeight * scaleT, 1f);
-            offset = new Vector3(scaleT * actualHeight * offsetRate / 2f, (actualHeight - scale.y) / 2f, 100f);
+            offset = new Vector3(scaleS * referenceWidth * offsetRate / 2f, (actualHeight - scale.y) / 2f, 100f);
 
 
             gameObject.transform.localScale = scale;

@@ -57,7 +57,7 @@ public class StartTests
         int Dots() { return Enumerable.Range(1, 3).Count(i => App.Find("Point0" + i) != null); }
         int now = Dots();
         app.Do("frames 30");
-        Assert.Equal((now + 1) % 3, Dots());
+        Assert.Equal((now + 1) % 4, Dots());
     }
 
     [Fact]

@@ -31,6 +31,12 @@ public class TrackingTests
         Assert.False(GlassesShown());
         app.Do("resume");
         Assert.True(GlassesShown());
+
+        // A 480x640 frame in a 512x1024 texture: the quad moves by half the width's padding.
+        var tracker = App.Get<Tracker>("Tracker");
+        (tracker.ImageWidth, tracker.ImageHeight, tracker.TexWidth, tracker.TexHeight) = (480, 640, 512, 1024);
+        app.Do("frames 1");
+        Assert.Equal(100f * 512 / 480 * (32f / 512) / 2, App.Find("VideoQuad").transform.position.x, 3);
     }
 
     [Fact]
